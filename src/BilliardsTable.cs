@@ -56,8 +56,10 @@ public class BilliardsTable : MonoBehaviour
 
             RaycastHit[] hits;
             // Every hit along the aim line is collected, and any hit not tagged "RayLine" becomes
-            // the line end; RaycastAll gives hits in no set order, so the last such one wins.
+            // the line end; RaycastAll gives hits in no set order, so they are sorted farthest
+            // first and the last such one, the nearest, wins.
             hits = Physics.RaycastAll(TopBeyaz.transform.position, (TopBeyaz.transform.position - Pos).normalized * -1);
+            System.Array.Sort(hits, (a, b) => b.distance.CompareTo(a.distance));
 
             foreach (RaycastHit hit in hits)
             {
