@@ -310,10 +310,10 @@ namespace UnityEngine
             float far = float.MaxValue;
             for (int i = 0; i < 3; i++)
             {
-                float t1 = (-sa[i] - oa[i]) / da[i];
-                float t2 = (sa[i] - oa[i]) / da[i];
                 if (da[i] == 0 && (oa[i] < -sa[i] || oa[i] > sa[i])) { return -1; }
                 if (da[i] == 0) { continue; }
+                float t1 = (-sa[i] - oa[i]) / da[i];
+                float t2 = (sa[i] - oa[i]) / da[i];
                 near = MathF.Max(near, MathF.Min(t1, t2));
                 far = MathF.Min(far, MathF.Max(t1, t2));
             }
