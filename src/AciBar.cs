@@ -37,8 +37,8 @@ public class AciBar : MonoBehaviour
             {
                 LastPoint = Isaret.GetComponent<RectTransform>().rotation.eulerAngles.z;
 
-                // One world unit of drag turns the marker 10 degrees; the stored angle may end
-                // past 75 and is pulled back on the next drag.
+                // One world unit of drag turns the marker 10 degrees; the angle may end past 75,
+                // and the next drag pulls the marker and Aci back.
                 Isaret.GetComponent<RectTransform>().rotation = Quaternion.Euler(0, 0,(Isaret.GetComponent<RectTransform>().rotation.eulerAngles.z + gap * 10));
 
                 this.Aci = Isaret.GetComponent<RectTransform>().rotation.eulerAngles.z;
@@ -48,11 +48,13 @@ public class AciBar : MonoBehaviour
             else
             {
                 Isaret.GetComponent<RectTransform>().rotation = Quaternion.Euler(0, 0, LastPoint);
+                this.Aci = LastPoint;
             }
         }
         else
         {
             Isaret.GetComponent<RectTransform>().rotation = Quaternion.Euler(0, 0, LastPoint);
+            this.Aci = LastPoint;
         }
     }
 

@@ -76,9 +76,9 @@ public class BilliardsBall : MonoBehaviour
         // Unit direction from the ball toward the aim point.
         Vector3 vel = (transform.position - pPos).normalized * -1;
 
-        // Spin offset x is applied across the shot direction (x uses vel.z, z uses vel.x), and
-        // offset y gives the height of the hit point.
-        Vector3 pEnd = new Vector3(FalsoBar.GetComponent<FalsoBar>().FalsoPos.x * vel.z, FalsoBar.GetComponent<FalsoBar>().FalsoPos.y, FalsoBar.GetComponent<FalsoBar>().FalsoPos.x * vel.x);
+        // Spin offset x is applied across the shot direction, to its left when positive (x uses
+        // -vel.z, z uses vel.x), and offset y gives the height of the hit point.
+        Vector3 pEnd = new Vector3(FalsoBar.GetComponent<FalsoBar>().FalsoPos.x * -vel.z, FalsoBar.GetComponent<FalsoBar>().FalsoPos.y, FalsoBar.GetComponent<FalsoBar>().FalsoPos.x * vel.x);
 
         if (FalsoBar.GetComponent<FalsoBar>().FalsoPos.y > 0)
         {

@@ -86,11 +86,10 @@ public class LevelEngine : MonoBehaviour
     {
         TmpLevel = new Level();
 
-        BTop.transform.position = BallRandomPosition();
-        STop.transform.position = BallRandomPosition();
-        KTop.transform.position = BallRandomPosition();
-        // New levels start with 6 shots and no cushion requirement. Ball positions are stored on
-        // TmpLevel through BallRandomPosition, not in BBall/SBall/KBall.
+        BTop.transform.position = TmpLevel.BBall = BallRandomPosition();
+        STop.transform.position = TmpLevel.SBall = BallRandomPosition();
+        KTop.transform.position = TmpLevel.KBall = BallRandomPosition();
+        // New levels start with 6 shots and no cushion requirement.
         TmpLevel.ShootLimit = 6;
 
         TmpLevel.Band = Band.FreeBand;

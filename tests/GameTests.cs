@@ -107,6 +107,12 @@ public class GameTests : EngineTest
         Assert.False(game.Masa.GetComponent<LineRenderer>().enabled);
         Scenes.Frame();
         Assert.False(GameObject.Find("BtnShoot").GetComponent<Button>().enabled);
+
+        // Side spin on a diagonal shot is put across the shot, to its left, and only turns the ball about y.
+        game.BTop.GetComponent<BilliardsBall>().FalsoBar.GetComponent<FalsoBar>().FalsoPos = new Vector2(1, 0);
+        game.BTop.GetComponent<BilliardsBall>().Shoot(game.BTop.transform.position + new Vector3(1, 0, 1), 300);
+        Assert.True(body.angularVelocity.y > 1);
+        Assert.Equal(new Vector3(0, body.angularVelocity.y, 0), body.angularVelocity);
     }
 
     [Fact]

@@ -35,6 +35,7 @@ public class LevelEngineTests : EngineTest
         Assert.Equal(6, added.ShootLimit);
         Assert.Equal(Band.FreeBand, added.Band);
         Assert.True(added.Check(engine.BTop.transform.position) && added.Check(engine.STop.transform.position) && added.Check(engine.KTop.transform.position));
+        Assert.Equal(engine.KTop.transform.position, added.KBall);
         engine.SetLevel(2);
         Assert.Equal(engine.STop.transform.position, added.SBall);
 
