@@ -7,10 +7,10 @@ public class DemoAxis : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Vector3 targetPostition = new Vector3(base.transform.position.x, base.transform.position.y, Top.transform.position.z);
+        Vector3 targetPostition = new Vector3(transform.position.x, transform.position.y, Top.transform.position.z);
 
         // Points the object along world z toward the ball's z level at start.
-        Vector3 ayar = new Vector3(base.transform.position.x, base.transform.position.y, base.transform.position.z);
+        Vector3 ayar = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 
         Vector3 sonucYonu = targetPostition - ayar;
 
@@ -31,7 +31,7 @@ public class DemoAxis : MonoBehaviour
         Vector3 vec = new Vector3();
         vec = camera.ScreenToWorldPoint(new Vector3(pos.x, pos.y, camera.nearClipPlane));
 
-        Vector3 targetPostition = Top.transform.position - base.transform.position;
+        Vector3 targetPostition = Top.transform.position - transform.position;
 
         Quaternion yeniOran = Quaternion.LookRotation(targetPostition);
 

@@ -74,7 +74,7 @@ public class Game : MonoBehaviour
 
     void Update()
     {
-        var camRatio = (float)Screen.width / (float)Screen.height;
+        var camRatio = (float)Screen.width / Screen.height;
         // The orthographic size scales with the inverse aspect ratio so the table width stays
         // fixed. On a 2048x1536 screen the ratio is 1.333, giving 2048 / 1.333 / 330 ≈ 4.65.
         Camera.main.orthographicSize = 2048f / camRatio / 330f;
@@ -83,7 +83,7 @@ public class Game : MonoBehaviour
         // the exact "<= 0" rest checks pass.
         if (BTop.GetComponent<Rigidbody>().velocity.magnitude <= 0.15f)
         {
-            BTop.GetComponent<global::BilliardsBall>().Stop();
+            BTop.GetComponent<BilliardsBall>().Stop();
         }
         else
         {
@@ -94,10 +94,10 @@ public class Game : MonoBehaviour
         }
 
         if (STop.GetComponent<Rigidbody>().velocity.magnitude <= 0.15f)
-            STop.GetComponent<global::BilliardsBall>().Stop();
+            STop.GetComponent<BilliardsBall>().Stop();
 
         if (KTop.GetComponent<Rigidbody>().velocity.magnitude <= 0.15f)
-            KTop.GetComponent<global::BilliardsBall>().Stop();
+            KTop.GetComponent<BilliardsBall>().Stop();
 
         if (Tools.GameMode == "Campaign")
         {
@@ -115,7 +115,7 @@ public class Game : MonoBehaviour
                             // them, so these two calls must stay in this order.
                             GameCheck();
                             isShoot = false;
-                            BTop.GetComponent<global::BilliardsBall>().DetectClear();
+                            BTop.GetComponent<BilliardsBall>().DetectClear();
                             GameObject.Find("UI").transform.Find("TopBar").Find("BtnShoot").GetComponent<Button>().enabled = true;
                         }
                     }
@@ -279,7 +279,7 @@ public class Game : MonoBehaviour
 
         if (Complated)
         {
-            Masa.GetComponent<global::BilliardsTable>().DragMouse = false;
+            Masa.GetComponent<BilliardsTable>().DragMouse = false;
 
             // Fewer than 3 stars offers a video for one more star before the completed pop-up is
             // shown.
@@ -314,7 +314,7 @@ public class Game : MonoBehaviour
             // the sixth miss ends it.
             if (StarBar.GetComponent<StarBar>().FailShoot >= StarBar.GetComponent<StarBar>().ShootLimit)
             {
-                Masa.GetComponent<global::BilliardsTable>().DragMouse = false;
+                Masa.GetComponent<BilliardsTable>().DragMouse = false;
                 Tools.FailGame += 1;
 
                 // FailGame counts failed rounds across scene reloads, held on Tools. Every third
@@ -454,19 +454,19 @@ public class Game : MonoBehaviour
 
     public void BtnPopUpAciFalso()
     {
-        Masa.GetComponent<global::BilliardsTable>().DragMouse = false;
+        Masa.GetComponent<BilliardsTable>().DragMouse = false;
         PopUpAciFalso.SetActive(true);
     }
 
     public void BtnPopUpAciFalsoClose()
     {
-        Masa.GetComponent<global::BilliardsTable>().DragMouse = true;
+        Masa.GetComponent<BilliardsTable>().DragMouse = true;
         PopUpAciFalso.SetActive(false);
     }
 
     public void BtnShoot()
     {
-        ShootBar.GetComponent<global::ShootBar>().Shoot();
+        ShootBar.GetComponent<ShootBar>().Shoot();
     }
 
     public void BtnMainMenu()
