@@ -40,7 +40,6 @@ public class BilliardsTable : MonoBehaviour
 
             Vector3 point = new Vector3();
             Camera camera = Camera.main;
-            Event currentEvent = Event.current;
 
             Vector2 pos = new Vector2();
             pos = Input.mousePosition;

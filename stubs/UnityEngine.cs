@@ -435,11 +435,6 @@ namespace UnityEngine
         public Vector3 GetPosition(int index) { return positions[index]; }
     }
 
-    public class Event
-    {
-        public static Event current;
-    }
-
     public static class Debug
     {
         public static void LogError(object message) { Console.Error.WriteLine(message); }
