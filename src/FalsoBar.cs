@@ -61,8 +61,7 @@ public class FalsoBar : MonoBehaviour
     }
 
     /// <summary>
-    /// True while the marker is less than 120 units from the pad centre; distance alone decides the
-    /// result.
+    /// True while the marker is less than 120 units from the pad centre.
     /// </summary>
     private bool RadiusLimit()
     {
@@ -73,9 +72,6 @@ public class FalsoBar : MonoBehaviour
 
         if (distance < radius)
         {
-            Vector2 fromOriginToObject = (Isaret.GetComponent<RectTransform>().anchoredPosition) - center;
-            fromOriginToObject *= radius / distance;
-
             return true;
         }
 
