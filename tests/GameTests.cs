@@ -375,7 +375,7 @@ public class GameTests : EngineTest
     }
 
     [Fact]
-    public void DemoAxisOrbitsTheBallAndT1PushesItsBodyOffCentre()
+    public void DemoAxisOrbitsTheBallAndSpinTestPushesItsBodyOffCentre()
     {
         Game game = Campaign(1);
         GameObject demo = new GameObject("Demo");
@@ -388,10 +388,10 @@ public class GameTests : EngineTest
         Assert.Equal(2.5f, (demo.transform.position - game.BTop.transform.position).magnitude, 3);
         Assert.NotEqual(new Vector3(-2, 0, 2), demo.transform.position);
 
-        GameObject body = new GameObject("T1");
+        GameObject body = new GameObject("SpinTest");
         body.transform.position = new Vector3(0, 1, 0);
         body.AddComponent<Rigidbody>();
-        body.AddComponent<T1>();
+        body.AddComponent<SpinTest>();
         body.SendMessage("Start");
         Assert.Equal(15f, body.GetComponent<Rigidbody>().maxAngularVelocity);
         Assert.Equal(new Vector3(-2, 0, 0), body.GetComponent<Rigidbody>().velocity);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class T1 : MonoBehaviour
+public class SpinTest : MonoBehaviour
 {
     // Start is called before the first frame update
     void Start()
