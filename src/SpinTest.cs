@@ -14,7 +14,7 @@ public class SpinTest : MonoBehaviour
 
         // The force is applied at the world origin, not at the body, so it adds torque about the
         // body's own centre.
-        rg.AddForceAtPosition(Vector3.left * 100, new Vector3(0,0,0));
+        rg.AddForceAtPosition(Vector3.left * 100, Vector3.zero);
     }
 
     // Update is called once per frame
